@@ -40,9 +40,9 @@ namespace Plugin
             try
             {
                 Log.Warning("Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}",
-                            "iiko-ixtano",
-                            "0.5.30",
-                            "dev");
+                            Consts.ProjectName,
+                            Consts.ReleaseVersion,
+                            Consts.ReleaseType);
                 var terminal = PluginContext.Operations.GetHostTerminal();
                 var restaurant = PluginContext.Operations.GetHostRestaurant();
                 var delivery = PluginContext.Operations.GetHostDeliverySettings();
@@ -85,25 +85,25 @@ namespace Plugin
         private static void InitializeLogger()
         {
             Log.Logger = new LoggerConfiguration()
-                         .Enrich.WithProperty("ProjectName", "iiko-ixtano")
-                         .Enrich.WithProperty("SourceName", "plugin")
-                         .Enrich.WithProperty("ReleaseVersion", "0.5.30")
-                         .Enrich.WithProperty("ReleaseType", "dev")
+                         .Enrich.WithProperty("ProjectName", Consts.ProjectName)
+                         .Enrich.WithProperty("SourceName", Consts.SourceName)
+                         .Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion)
+                         .Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
                          .WriteTo.Sentry(item =>
                          {
                              item.Dsn = "https://00000000000000000000000000000000@sentry.example/1";
                              item.SendDefaultPii = true;
                              item.StackTraceMode = StackTraceMode.Enhanced;
                              item.MaxBreadcrumbs = 300;
-                             item.Environment = "dev";
-                             item.Release = "0.5.30";
+                             item.Environment = Consts.ReleaseType;
+                             item.Release = Consts.ReleaseVersion;
                              item.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
                              item.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
 
-                             item.DefaultTags.Add("ProjectName", "iiko-ixtano");
-                             item.DefaultTags.Add("SourceName", "plugin");
-                             item.DefaultTags.Add("ReleaseVersion", "0.5.30");
-                             item.DefaultTags.Add("ReleaseType", "dev");
+                             item.DefaultTags.Add("ProjectName", Consts.ProjectName);
+                             item.DefaultTags.Add("SourceName", Consts.SourceName);
+                             item.DefaultTags.Add("ReleaseVersion", Consts.ReleaseVersion);
+                             item.DefaultTags.Add("ReleaseType", Consts.ReleaseType);
                              AddIikoTags(item);
                          })
                          .WriteTo.IikoSink()
